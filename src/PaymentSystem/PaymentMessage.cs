@@ -284,7 +284,7 @@ namespace WeltaTia.PaymentSystem
 		private string m_szCity;
 		private string m_szState;
 		private string m_szPostCode;
-		private NullableInt m_nCountryCode;
+		private NullableInt32 m_nCountryCode;
 
 		public string Address1
 		{
@@ -328,18 +328,18 @@ namespace WeltaTia.PaymentSystem
 			set { m_szPostCode = value; }
 		}
 
-		public NullableInt CountryCode
+		public NullableInt32 CountryCode
 		{
 			get { return m_nCountryCode; }
 		}
 
 		/// <summary>
 		/// CountryCode is read-only and always present. Whether it holds a value is carried by the
-		/// NullableInt itself.
+		/// NullableInt32 itself.
 		/// </summary>
 		public BillingAddress()
 		{
-			m_nCountryCode = new NullableInt();
+			m_nCountryCode = new NullableInt32();
 		}
 	}
 
@@ -349,26 +349,26 @@ namespace WeltaTia.PaymentSystem
 	/// </summary>
 	abstract public class CreditCardDate
 	{
-		private NullableInt m_nMonth;
-		private NullableInt m_nYear;
+		private NullableInt32 m_nMonth;
+		private NullableInt32 m_nYear;
 
-		public NullableInt Month
+		public NullableInt32 Month
 		{
 			get { return m_nMonth; }
 		}
 
-		public NullableInt Year
+		public NullableInt32 Year
 		{
 			get { return m_nYear; }
 		}
 
 		/// <summary>
-		/// Both parts always exist and are set through the NullableInt, never replaced.
+		/// Both parts always exist and are set through the NullableInt32, never replaced.
 		/// </summary>
 		public CreditCardDate()
 		{
-			m_nMonth = new NullableInt();
-			m_nYear = new NullableInt();
+			m_nMonth = new NullableInt32();
+			m_nYear = new NullableInt32();
 		}
 	}
 
@@ -490,8 +490,8 @@ namespace WeltaTia.PaymentSystem
 	public class TransactionDetails
 	{
 		private MessageDetails m_mdMessageDetails;
-		private NullableInt m_nAmount;
-		private NullableInt m_nCurrencyCode;
+		private NullableInt32 m_nAmount;
+		private NullableInt32 m_nCurrencyCode;
 		private string m_szOrderID;
 		private string m_szOrderDescription;
 		private TransactionControl m_tcTransactionControl;
@@ -502,12 +502,12 @@ namespace WeltaTia.PaymentSystem
 			get { return m_mdMessageDetails; }
 		}
 
-		public NullableInt Amount
+		public NullableInt32 Amount
 		{
 			get { return m_nAmount; }
 		}
 
-		public NullableInt CurrencyCode
+		public NullableInt32 CurrencyCode
 		{
 			get { return m_nCurrencyCode; }
 		}
@@ -541,20 +541,27 @@ namespace WeltaTia.PaymentSystem
 		public TransactionDetails()
 		{
 			m_mdMessageDetails = new MessageDetails();
-			m_nAmount = new NullableInt();
-			m_nCurrencyCode = new NullableInt();
+			m_nAmount = new NullableInt32();
+			m_nCurrencyCode = new NullableInt32();
 			m_tcTransactionControl = new TransactionControl();
 			m_tdsbdThreeDSecureBrowserDetails = new ThreeDSecureBrowserDetails();
 		}
 	}
 
+	/// <summary>
+	/// Holds nothing yet. TransactionDetails creates one, so that it is never null.
+	/// </summary>
+	public class TransactionControl
+	{
+	}
+
 	public class ThreeDSecureBrowserDetails
 	{
-		private NullableInt m_nDeviceCategory;
+		private NullableInt32 m_nDeviceCategory;
 		private string m_szAcceptHeaders;
 		private string m_szUserAgent;
 
-		public NullableInt DeviceCategory
+		public NullableInt32 DeviceCategory
 		{
 			get { return m_nDeviceCategory; }
 		}
@@ -576,7 +583,7 @@ namespace WeltaTia.PaymentSystem
 		/// </summary>
 		public ThreeDSecureBrowserDetails()
 		{
-			m_nDeviceCategory = new NullableInt();
+			m_nDeviceCategory = new NullableInt32();
 		}
 	}
 }

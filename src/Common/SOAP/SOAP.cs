@@ -342,7 +342,7 @@ namespace WeltaTia.Common.SOAP
 		private string m_szSOAPPacket;
 		private XmlParser m_xmlParser;
 		private XmlTag m_xmlTag;
-		private NullableInt m_nTimeout;
+		private NullableInt32 m_nTimeout;
 		private System.Exception m_eLastException;
 
 		private SOAPNamespaceList m_lsnSOAPNamespaceList;
@@ -394,7 +394,7 @@ namespace WeltaTia.Common.SOAP
 			get { return m_xmlTag; }
 		}
 
-		public NullableInt Timeout
+		public NullableInt32 Timeout
 		{
 			get { return m_nTimeout; }
 			set { m_nTimeout = value; }
