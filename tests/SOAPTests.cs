@@ -34,6 +34,18 @@ namespace WeltaTia.Tests
 		}
 
 		[Fact]
+		public void TopLevelNameIsUpdatedInPlaceNotRepeated()
+		{
+			SOAP soSOAP = new SOAP("Method", "https://example.invalid/");
+
+			soSOAP.AddParam("A", "1");
+			soSOAP.AddParam("A", "2");
+			soSOAP.AddParamAttribute("A", "N", "3");
+
+			Assert.Contains("<Method xmlns=\"https://example.invalid/\"><A N=\"3\">2</A></Method>", BuildPacket(soSOAP));
+		}
+
+		[Fact]
 		public void IndexPicksTheNthSiblingOfThatName()
 		{
 			SOAP soSOAP = new SOAP("Method", "https://example.invalid/");

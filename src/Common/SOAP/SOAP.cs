@@ -699,78 +699,70 @@ namespace WeltaTia.Common.SOAP
 
 			slParamNameSplit = new StringList();
 			slParamNameSplit = SharedFunctions.GetStringListFromCharSeparatedString(spSOAPParam.Name, '.');
-			// A name with no dot is appended as it is, with no lookup and no index removal, so
-			// top-level duplicates are possible.
-			if (slParamNameSplit.Count == 1)
+			// A name without a dot is looked up like any other, so repeating it updates one element.
+			lspLevelList = m_lspSOAPParamList;
+			for (i = 0; i < slParamNameSplit.Count; i++)
 			{
-				m_lspSOAPParamList.Add(spSOAPParam);
-			}
-			else
-			{
-				lspLevelList = m_lspSOAPParamList;
-				for (i = 0; i < slParamNameSplit.Count; i++)
+				szParamName = slParamNameSplit[i];
+				szParamNameWithoutIndex = SharedFunctions.GetArrayNameAndIndex(szParamName, out nIndex);
+				// Once a segment is not found, the search stops. All deeper segments are then
+				// created new under the last element reached.
+				if (boTopLevelFound || i == 0)
 				{
-					szParamName = slParamNameSplit[i];
-					szParamNameWithoutIndex = SharedFunctions.GetArrayNameAndIndex(szParamName, out nIndex);
-					// Once a segment is not found, the search stops. All deeper segments are then
-					// created new under the last element reached.
-					if (boTopLevelFound || i == 0)
+					spParamExist = lspLevelList.SOAPParamInList(szParamNameWithoutIndex, nIndex);
+					if (spParamExist == null)
 					{
-						spParamExist = lspLevelList.SOAPParamInList(szParamNameWithoutIndex, nIndex);
-						if (spParamExist == null)
-						{
-							boTopLevelFound = false;
-						}
-						else
-						{
-							boTopLevelFound = true;
-							if (i == (slParamNameSplit.Count - 1))
-							{
-								// An existing leaf keeps its value unless the call overwrites it.
-								// Attributes are always appended, so repeating a call repeats the
-								// attribute.
-								if (boOverWriteValue)
-								{
-									spParamExist.Value = spSOAPParam.Value;
-								}
-								for (j = 0; j < spSOAPParam.SOAPParamAttributeList.Count; j++)
-								{
-									SOAPParamAttribute spAttribute = spSOAPParam.SOAPParamAttributeList[j];
-									if (spAttribute != null)
-									{
-										SOAPParamAttribute spaSOAPParamAttribute = new SOAPParamAttribute(spAttribute.Name, spAttribute.Value);
-										spParamExist.SOAPParamAttributeList.Add(spaSOAPParamAttribute);
-									}
-								}
-							}
-							lspLevelList = spParamExist.SOAPParamList;
-						}
+						boTopLevelFound = false;
 					}
-					if (!boTopLevelFound)
+					else
 					{
+						boTopLevelFound = true;
 						if (i == (slParamNameSplit.Count - 1))
 						{
-							SOAPParamAttributeList lspaSOAPParamAttributeList = new SOAPParamAttributeList();
+							// An existing leaf keeps its value unless the call overwrites it.
+							// Attributes are always appended, so repeating a call repeats the
+							// attribute.
+							if (boOverWriteValue)
+							{
+								spParamExist.Value = spSOAPParam.Value;
+							}
 							for (j = 0; j < spSOAPParam.SOAPParamAttributeList.Count; j++)
 							{
 								SOAPParamAttribute spAttribute = spSOAPParam.SOAPParamAttributeList[j];
 								if (spAttribute != null)
 								{
 									SOAPParamAttribute spaSOAPParamAttribute = new SOAPParamAttribute(spAttribute.Name, spAttribute.Value);
-									lspaSOAPParamAttributeList.Add(spaSOAPParamAttribute);
+									spParamExist.SOAPParamAttributeList.Add(spaSOAPParamAttribute);
 								}
 							}
-							spNewParamInTree = new SOAPParam(szParamNameWithoutIndex, spSOAPParam.Value, lspaSOAPParamAttributeList);
 						}
-						else
-						{
-							// Intermediate elements are created empty. Their text stays "" unless
-							// a later call targets them directly.
-							spNewParamInTree = new SOAPParam(szParamNameWithoutIndex, "");
-						}
-						lspLevelList.Add(spNewParamInTree);
-						lspLevelList = spNewParamInTree.SOAPParamList;
+						lspLevelList = spParamExist.SOAPParamList;
 					}
+				}
+				if (!boTopLevelFound)
+				{
+					if (i == (slParamNameSplit.Count - 1))
+					{
+						SOAPParamAttributeList lspaSOAPParamAttributeList = new SOAPParamAttributeList();
+						for (j = 0; j < spSOAPParam.SOAPParamAttributeList.Count; j++)
+						{
+							SOAPParamAttribute spAttribute = spSOAPParam.SOAPParamAttributeList[j];
+							if (spAttribute != null)
+							{
+								SOAPParamAttribute spaSOAPParamAttribute = new SOAPParamAttribute(spAttribute.Name, spAttribute.Value);
+								lspaSOAPParamAttributeList.Add(spaSOAPParamAttribute);
+							}
+						}
+						spNewParamInTree = new SOAPParam(szParamNameWithoutIndex, spSOAPParam.Value, lspaSOAPParamAttributeList);
+					}
+					else
+					{
+						// Intermediate elements are created empty. Their text stays "" unless
+						// a later call targets them directly.
+						spNewParamInTree = new SOAPParam(szParamNameWithoutIndex, "");
+					}
+					lspLevelList.Add(spNewParamInTree);
+					lspLevelList = spNewParamInTree.SOAPParamList;
 				}
 			}
 			// Every change invalidates any packet already built.
