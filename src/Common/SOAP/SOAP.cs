@@ -340,6 +340,7 @@ namespace WeltaTia.Common.SOAP
 		private bool m_boPacketBuilt;
 		private string m_szLastResponse;
 		private string m_szSOAPPacket;
+		private string m_szSOAPNamespacePrefix;
 		private XmlParser m_xmlParser;
 		private XmlTag m_xmlTag;
 		private NullableInt32 m_nTimeout;
@@ -451,6 +452,7 @@ namespace WeltaTia.Common.SOAP
 				}
 			}
 
+			m_szSOAPNamespacePrefix = szSOAPNamespacePrefix;
 			sbRequestNamespaces = new StringBuilder();
 
 			sbRequestNamespaces.AppendFormat("<{0}:Envelope xmlns:{1}=\"{2}\"", szSOAPNamespacePrefix, szSOAPNamespacePrefix, szSOAPNamespace);
@@ -562,10 +564,9 @@ namespace WeltaTia.Common.SOAP
 					throw (new System.Exception("Could not parse response string"));
 				}
 				sbTagLocation = new StringBuilder();
-				// The reply path uses the raw prefix of the first namespace. For example, "soap"
-				// and method "Foo" give "soap:Envelope.soap:Body.FooResponse". With an empty
-				// namespace list this indexer throws, and the call returns false.
-				sbTagLocation.AppendFormat("{0}:Envelope.{1}:Body.{2}Response", m_lsnSOAPNamespaceList[0].Prefix, m_lsnSOAPNamespaceList[0].Prefix, Method);
+				// The reply path uses the envelope prefix that BuildPacket wrote. For example, "soap"
+				// and method "Foo" give "soap:Envelope.soap:Body.FooResponse".
+				sbTagLocation.AppendFormat("{0}:Envelope.{1}:Body.{2}Response", m_szSOAPNamespacePrefix, m_szSOAPNamespacePrefix, Method);
 				m_xmlTag = m_xmlParser.GetTag(sbTagLocation.ToString());
 
 				boSuccess = true;
@@ -617,8 +618,8 @@ namespace WeltaTia.Common.SOAP
 			m_lsnSOAPNamespaceList = new SOAPNamespaceList();
 			if (boAddDefaultNamespaces)
 			{
-				// This entry must stay first, because BuildPacket and SendRequest read index 0 as
-				// the envelope namespace.
+				// This entry must stay first, because BuildPacket reads index 0 as the envelope
+				// namespace.
 				snSOAPNamespace = new SOAPNamespace("soap", "http://schemas.xmlsoap.org/soap/envelope/");
 				m_lsnSOAPNamespaceList.Add(snSOAPNamespace);
 
