@@ -122,11 +122,11 @@ namespace WeltaTia.PaymentSystem
 			if(WeltaTia.Common.SharedFunctions.IsStringNullOrEmpty(szName) == true)
 				return;
 
-			Field Field = new Field();
-			Field.Name = szName;
-			Field.Value = szValue;
+			Field fField = new Field();
+			fField.Name = szName;
+			fField.Value = szValue;
 
-			m_lfFieldList.Add(Field);
+			m_lfFieldList.Add(fField);
 		}
 	}
 }

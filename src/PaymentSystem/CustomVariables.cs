@@ -104,11 +104,11 @@ namespace WeltaTia.PaymentSystem
 			if(WeltaTia.Common.SharedFunctions.IsStringNullOrEmpty(szName) == true)
 				return;
 
-			Variable Variable = new Variable();
-			Variable.Name = szName;
-			Variable.Value = szValue;
+			Variable vVariable = new Variable();
+			vVariable.Name = szName;
+			vVariable.Value = szValue;
 
-			m_lvVariableList.Add(Variable);
+			m_lvVariableList.Add(vVariable);
 		}
 	}
 }

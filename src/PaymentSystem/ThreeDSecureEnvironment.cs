@@ -34,7 +34,7 @@ namespace WeltaTia.PaymentSystem
 			GatewayOutput goGatewayOutput;
 			GatewayEntryPointList gelGatewayEntryPoints;
 			SOAP soSOAP;
-			PaymentMessageGatewayOutput pmgo;
+			PaymentMessageGatewayOutput pmgoPaymentMessageGatewayOutput;
 
 			// Results from a previous call are cleared first, so a failed call leaves them null
 			// rather than stale.
@@ -61,8 +61,8 @@ namespace WeltaTia.PaymentSystem
 			// The result and output data are parsed only on success. Otherwise both stay null.
 			if(boReturnValue == true)
 			{
-				pmgo = SharedFunctions.GetPaymentMessageGatewayOutput(soSOAP.XmlTag, "ThreeDSecureEnvironmentResult", goGatewayOutput);
-				m_tdserThreeDSecureEnvironmentResult = new ThreeDSecureEnvironmentResult(pmgo);
+				pmgoPaymentMessageGatewayOutput = SharedFunctions.GetPaymentMessageGatewayOutput(soSOAP.XmlTag, "ThreeDSecureEnvironmentResult", goGatewayOutput);
+				m_tdserThreeDSecureEnvironmentResult = new ThreeDSecureEnvironmentResult(pmgoPaymentMessageGatewayOutput);
 				m_todTransactionOutputData = SharedFunctions.GetTransactionOutputData(soSOAP.XmlTag, gelGatewayEntryPoints);
 			}
 
