@@ -149,9 +149,7 @@ namespace WeltaTia.Common.SOAP
 					spAttribute = m_lspaSOAPParamAttributeList[i];
 					if (spAttribute != null)
 					{
-						StringBuilder sbAttribute = new StringBuilder();
-						sbAttribute.AppendFormat(" {0}=\"{1}\"", spAttribute.Name, SharedFunctions.ReplaceCharsInStringWithEntities(spAttribute.Value));
-						sbXMLStringBuilder.Append(sbAttribute.ToString());
+						sbXMLStringBuilder.AppendFormat(" {0}=\"{1}\"", spAttribute.Name, SharedFunctions.ReplaceCharsInStringWithEntities(spAttribute.Value));
 					}
 				}
 			}
@@ -287,29 +285,29 @@ namespace WeltaTia.Common.SOAP
 
 	internal class SOAPParamAttributeList
 	{
-		ArrayList m_lspaSOAPParamAttributeAttributeList;
+		ArrayList m_lspaSOAPParamAttributeList;
 
 		public SOAPParamAttribute this[int nIndex]
 		{
 			get
 			{
-				if ((nIndex < 0) || (nIndex >= m_lspaSOAPParamAttributeAttributeList.Count))
+				if ((nIndex < 0) || (nIndex >= m_lspaSOAPParamAttributeList.Count))
 				{
 					throw (new System.Exception("Array index out of bounds"));
 				}
-				return (SOAPParamAttribute) m_lspaSOAPParamAttributeAttributeList[nIndex];
+				return (SOAPParamAttribute) m_lspaSOAPParamAttributeList[nIndex];
 			}
 		}
 
 
 		public int Count
 		{
-			get { return m_lspaSOAPParamAttributeAttributeList.Count; }
+			get { return m_lspaSOAPParamAttributeList.Count; }
 		}
 
-		public void Add(SOAPParamAttribute spaSOAPParamAttributeAttribute)
+		public void Add(SOAPParamAttribute spaSOAPParamAttribute)
 		{
-			m_lspaSOAPParamAttributeAttributeList.Add(spaSOAPParamAttributeAttribute);
+			m_lspaSOAPParamAttributeList.Add(spaSOAPParamAttribute);
 		}
 
 		/// <summary>
@@ -319,13 +317,13 @@ namespace WeltaTia.Common.SOAP
 		{
 			if ((szName != null) && (szName != "")) 
 			{
-				m_lspaSOAPParamAttributeAttributeList.Add(new SOAPParamAttribute(szName, szValue));
+				m_lspaSOAPParamAttributeList.Add(new SOAPParamAttribute(szName, szValue));
 			}
 		}
 
 		public SOAPParamAttributeList()
 		{
-			m_lspaSOAPParamAttributeAttributeList = new ArrayList();
+			m_lspaSOAPParamAttributeList = new ArrayList();
 		}
 	}
 
@@ -698,7 +696,6 @@ namespace WeltaTia.Common.SOAP
 			SOAPParam spNewParamInTree, spParamExist;
 			bool boTopLevelFound = false;
 
-			slParamNameSplit = new StringList();
 			slParamNameSplit = SharedFunctions.GetStringListFromCharSeparatedString(spSOAPParam.Name, '.');
 			// A name without a dot is looked up like any other, so repeating it updates one element.
 			lspLevelList = m_lspSOAPParamList;
